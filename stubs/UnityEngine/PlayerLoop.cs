@@ -17,8 +17,9 @@ namespace UnityEngine
 
         internal static List<GameObject> Vivos() => escena.Where(o => o.activeSelf && !o.destruido).ToList();
 
-        // One frame with the named keys held: Start, the physics steps with FixedUpdate, Update,
-        // the due InvokeRepeating calls, OnGUI, and last the objects destroyed in it.
+        // One frame with the named keys held: objects destroyed between frames go first; then Start,
+        // the physics steps with FixedUpdate, Update, the due InvokeRepeating calls, OnGUI, and
+        // last the objects destroyed in it.
         public static void RunFrame(params string[] keys)
         {
             Destruir();
